@@ -93,7 +93,7 @@ namespace UnityEngine
             // Only namespaces named like a Java package, so that no C# class passes for a Java one.
             Type type = AppDomain.CurrentDomain.GetAssemblies()
                 .Select(a => a.GetType(className))
-                .FirstOrDefault(t => t != null && char.IsLower(t.Namespace[0]));
+                .FirstOrDefault(t => t != null && t.Namespace != null && char.IsLower(t.Namespace[0]));
             if (type == null)
             {
                 throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
