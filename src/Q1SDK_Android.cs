@@ -17,7 +17,7 @@ namespace WELVOBEX
 
         private AndroidJavaClass pluginClass;
         private AndroidJavaClass pluginThinkingData;
-        private AndroidJavaClass pluginClass2;
+        private AndroidJavaClass pluginLogClass;
         private AndroidJavaClass pluginOpenApiClass;
         private AndroidJavaObject activity;
         private bool isMajia;
@@ -139,13 +139,13 @@ namespace WELVOBEX
         /// </summary>
         private AndroidJavaObject GetPluginLogInstance()
         {
-            if (pluginClass2 == null)
+            if (pluginLogClass == null)
             {
                 AndroidJavaClass activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 this.activity = activity.GetStatic<AndroidJavaObject>("currentActivity");
-                pluginClass2 = new AndroidJavaClass("com.q1.sdk.FbEventsLogger");
+                pluginLogClass = new AndroidJavaClass("com.q1.sdk.FbEventsLogger");
             }
-            return pluginClass2;
+            return pluginLogClass;
         }
 
         /// <summary>
