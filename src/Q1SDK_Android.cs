@@ -65,8 +65,8 @@ namespace WELVOBEX
         {
             if (pluginClass == null)
             {
-                AndroidJavaClass activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                this.activity = activity.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 pluginClass = new AndroidJavaClass("com.q1.support.Q1SDKWrapper");
             }
             return pluginClass;
@@ -141,8 +141,8 @@ namespace WELVOBEX
         {
             if (pluginLogClass == null)
             {
-                AndroidJavaClass activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                this.activity = activity.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 pluginLogClass = new AndroidJavaClass("com.q1.sdk.FbEventsLogger");
             }
             return pluginLogClass;
@@ -156,8 +156,8 @@ namespace WELVOBEX
         {
             if (pluginOpenApiClass == null)
             {
-                AndroidJavaClass activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                this.activity = activity.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 pluginOpenApiClass = new AndroidJavaClass("com.q1.sdk.Q1SdkOpenApi");
             }
             return pluginOpenApiClass;
