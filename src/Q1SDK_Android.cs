@@ -37,7 +37,7 @@ namespace WELVOBEX
         /// Single shared proxy instance. Each Login call replaces its callback, so only the most
         /// recent caller is answered if logins overlap.
         /// </summary>
-        private Q1SDKLoginCallback q1callback = new Q1SDKLoginCallback();
+        private Q1SDKLoginCallback loginCallback = new Q1SDKLoginCallback();
 
         /// <summary>
         /// Shared by PayStrMoney and PayOrder. A second payment started before the first answers
@@ -323,7 +323,7 @@ namespace WELVOBEX
             // Runs on the thread the Java kit uses for its callback. The userInfo getters below
             // are therefore called there, and only the final result is marshalled to the game
             // thread.
-            q1callback.callback = (bool success, int errCode, string msg, AndroidJavaObject userInfo) =>
+            loginCallback.callback = (bool success, int errCode, string msg, AndroidJavaObject userInfo) =>
             {
                 Debug.LogFormat("WELVOBEX Login: {0} - {1}", success, errCode);
                 if (!success)
@@ -374,7 +374,7 @@ namespace WELVOBEX
 
             // Errors from this call are caught and tracked by PluginInstCallStatic. In that case
             // the login callback is never invoked.
-            PluginInstCallStatic(ways, q1callback);
+            PluginInstCallStatic(ways, loginCallback);
 
         }
 
