@@ -656,9 +656,7 @@ namespace WELVOBEX
         public bool Visitor()
         {
 
-            bool result = GetPluginInstance().CallStatic<bool>("visitor");
-
-            return result;
+            return GetPluginInstance().CallStatic<bool>("visitor");
         }
 
         /// <summary>
